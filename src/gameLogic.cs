@@ -421,7 +421,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Meant to wrap number into 0..upperLimit, e.g. -1 with limit 5 gives 5.
+	/// Wraps number into 0..upperLimit, e.g. -1 with limit 5 gives 5 and 6 gives 0.
 	/// </summary>
 	public virtual int IntWrap(int number, int upperLimit)
 	{
@@ -431,7 +431,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 		}
 		if (number > upperLimit)
 		{
-			number = number + 1 - upperLimit;
+			number = number - 1 - upperLimit;
 		}
 		return number;
 	}
