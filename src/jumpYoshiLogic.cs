@@ -68,7 +68,7 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 			gameCam.transform.position = camPosition;
 		}
 		// When the player passes 4 below the top row, one more row is added 4 higher, e.g. at y
-		// above 12 a row appears at 16.
+		// above 8 a row appears at 16.
 		if (((UnityEngine.Component)this).transform.position.y > lastLevelDrawn - 4)
 		{
 			lastLevelDrawn = lastLevelDrawn + 4;

@@ -173,4 +173,13 @@ public class GameLevelTests
 		Assert.Contains("quit", Play.Frames(1, KeyCode.Escape));
 		Assert.True(Engine.quit);
 	}
+
+	[Fact]
+	public void IntWrapWrapsIntoZeroToLimit()
+	{
+		var game = new gameLogic();
+		Assert.Equal(5, game.IntWrap(-1, 5));
+		Assert.Equal(0, game.IntWrap(6, 5));
+		Assert.Equal(3, game.IntWrap(3, 5));
+	}
 }

@@ -3,15 +3,6 @@ using Xunit;
 
 public class TitleTests
 {
-	[Fact]
-	public void IntWrapWrapsIntoZeroToLimit()
-	{
-		var game = new gameLogic();
-		Assert.Equal(5, game.IntWrap(-1, 5));
-		Assert.Equal(0, game.IntWrap(6, 5));
-		Assert.Equal(3, game.IntWrap(3, 5));
-	}
-
 	[Theory]
 	[InlineData("Title", "GameLevel")]
 	[InlineData("ClimbTitle", "ClimbYoshi")]
