@@ -47,8 +47,8 @@ public class bombAI : UnityEngine.MonoBehaviour
 			enumerator = UnityRuntimeServices.GetEnumerator(((UnityEngine.Component)this).transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform transform = (UnityEngine.Transform)(object)enumerator.Current;
-				UnityEngine.Object.Destroy(((UnityEngine.Component)transform).gameObject);
+				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
+				UnityEngine.Object.Destroy(((UnityEngine.Component)child).gameObject);
 			}
 		}
 		finally

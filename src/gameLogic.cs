@@ -287,8 +287,8 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			enumerator = UnityRuntimeServices.GetEnumerator(sceneHolder.transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform transform = (UnityEngine.Transform)(object)enumerator.Current;
-				((UnityEngine.Component)transform).gameObject.SendMessage("Kill");
+				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
+				((UnityEngine.Component)child).gameObject.SendMessage("Kill");
 			}
 		}
 		finally

@@ -105,11 +105,11 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 			enumerator = UnityRuntimeServices.GetEnumerator(sceneHolder.transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform transform = (UnityEngine.Transform)(object)enumerator.Current;
+				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
 				// Blocks more than 5 units below the player are removed to keep the scene small.
-				if (transform.position.y < ((UnityEngine.Component)this).transform.position.y - 5f)
+				if (child.position.y < ((UnityEngine.Component)this).transform.position.y - 5f)
 				{
-					UnityEngine.Object.Destroy(((UnityEngine.Component)transform).gameObject);
+					UnityEngine.Object.Destroy(((UnityEngine.Component)child).gameObject);
 				}
 			}
 		}
