@@ -25,15 +25,15 @@ public class animateUVs : UnityEngine.MonoBehaviour
 		// Both flags set scrolls diagonally; neither set leaves the offset untouched.
 		if (u == scrolling && v == scrolling)
 		{
-			((UnityEngine.Component)this).renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(offset, offset));
+			renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(offset, offset));
 		}
 		else if (u == scrolling)
 		{
-			((UnityEngine.Component)this).renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(offset, 0f));
+			renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(offset, 0f));
 		}
 		else if (v == scrolling)
 		{
-			((UnityEngine.Component)this).renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, offset));
+			renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, offset));
 		}
 	}
 }

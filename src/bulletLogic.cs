@@ -20,24 +20,24 @@ public class bulletLogic : UnityEngine.MonoBehaviour
 		sensibleLife -= UnityEngine.Time.deltaTime;
 		if (sensibleLife <= 0f)
 		{
-			UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider other)
 	{
-		string name = ((UnityEngine.Object)other).name;
+		string name = other.name;
 		// These are the room exit triggers; a bullet reaching one would otherwise travel into the
 		// next room.
 		if (name == "triggerLeft" || name == "triggerRight" || name == "triggerDown" || name == "triggerUp")
 		{
-			UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		else if (name == "Goomba(Clone)" || name == "Koopa(Clone)" || name == "Bobomb(Clone)")
 		{
 			UnityEngine.GameObject.Find("sndHit").audio.Play();
-			((UnityEngine.Component)other).gameObject.SendMessage("Hit");
-			UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+			other.gameObject.SendMessage("Hit");
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 }

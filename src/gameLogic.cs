@@ -160,7 +160,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject.Find("sndFire").audio.Play();
 			// Spawned slightly below the player and moved 1 unit forward so it starts clear of the
 			// player's collider.
-			UnityEngine.GameObject bulletObject = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)bullet, ((UnityEngine.Component)this).transform.position + new UnityEngine.Vector3(0f, -0.3f, 0f), UnityEngine.Quaternion.identity);
+			UnityEngine.GameObject bulletObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bullet, transform.position + new UnityEngine.Vector3(0f, -0.3f, 0f), UnityEngine.Quaternion.identity);
 			bulletObject.transform.Translate(characterFacing.transform.right * 1f);
 			bulletObject.rigidbody.AddForce(characterFacing.transform.right * 1000f);
 		}
@@ -179,7 +179,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void LoadRoom(int roomNumber)
 	{
-		currentRoomObject = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)roomObjects[roomNumber], UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+		currentRoomObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(roomObjects[roomNumber], UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
 		currentRoom = roomDefinitions[roomNumber];
 		// Gives 1..10: 7 spawns spawnObjects[2], 8 spawnObjects[1], 9 or 10 spawnObjects[0], 1 to
 		// 6 nothing.
@@ -204,7 +204,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 		int spawnCount = UnityEngine.Random.Range(0, spawnPositions.length) + 1;
 		while (spawnPositions.length > spawnCount)
 		{
-			((CollectionBase)spawnPositions).RemoveAt(UnityEngine.Random.Range(0, spawnPositions.length));
+			spawnPositions.RemoveAt(UnityEngine.Random.Range(0, spawnPositions.length));
 		}
 		UnityEngine.GameObject spawned = null;
 		if (spawnRoll == 7)
@@ -216,7 +216,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 				while (enumerator.MoveNext())
 				{
 					UnityEngine.Vector3 position = (UnityEngine.Vector3)enumerator.Current;
-					spawned = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)spawnObjects[2], position, UnityEngine.Quaternion.identity);
+					spawned = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(spawnObjects[2], position, UnityEngine.Quaternion.identity);
 					// Parented under sceneHolder so DestroyRoom can find and kill it.
 					spawned.transform.parent = sceneHolder.transform;
 				}
@@ -239,7 +239,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 				while (enumerator2.MoveNext())
 				{
 					UnityEngine.Vector3 position2 = (UnityEngine.Vector3)enumerator2.Current;
-					spawned = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)spawnObjects[1], position2, UnityEngine.Quaternion.identity);
+					spawned = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(spawnObjects[1], position2, UnityEngine.Quaternion.identity);
 					spawned.transform.parent = sceneHolder.transform;
 				}
 			}
@@ -261,7 +261,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 				while (enumerator3.MoveNext())
 				{
 					UnityEngine.Vector3 position3 = (UnityEngine.Vector3)enumerator3.Current;
-					spawned = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)spawnObjects[0], position3, UnityEngine.Quaternion.identity);
+					spawned = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(spawnObjects[0], position3, UnityEngine.Quaternion.identity);
 					spawned.transform.parent = sceneHolder.transform;
 				}
 			}
@@ -287,8 +287,8 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			enumerator = UnityRuntimeServices.GetEnumerator(sceneHolder.transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
-				((UnityEngine.Component)child).gameObject.SendMessage("Kill");
+				UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
+				child.gameObject.SendMessage("Kill");
 			}
 		}
 		finally
@@ -299,13 +299,13 @@ public class gameLogic : UnityEngine.MonoBehaviour
 				disposable.Dispose();
 			}
 		}
-		UnityEngine.Object.Destroy(((UnityEngine.Component)currentRoomObject.transform.Find("Mesh1")).gameObject);
-		UnityEngine.Object.Destroy((UnityEngine.Object)currentRoomObject);
+		UnityEngine.Object.Destroy(currentRoomObject.transform.Find("Mesh1").gameObject);
+		UnityEngine.Object.Destroy(currentRoomObject);
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider other)
 	{
-		string name = ((UnityEngine.Object)other).name;
+		string name = other.name;
 		if (name == "triggerLeft")
 		{
 			// The old room is removed before the new one loads at the same origin, then the player
@@ -314,40 +314,40 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(2) ));
 			// 14 units spans the room along z; left and right exits use this, up and down use 9
 			// along x.
-			float newZ = ((UnityEngine.Component)this).transform.position.z - 14f;
-			UnityEngine.Vector3 position = ((UnityEngine.Component)this).transform.position;
+			float newZ = transform.position.z - 14f;
+			UnityEngine.Vector3 position = transform.position;
 			position.z = newZ;
-			((UnityEngine.Component)this).transform.position = position;
+			transform.position = position;
 			return;
 		}
 		if (name == "triggerRight")
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(3) ));
-			float newZ2 = ((UnityEngine.Component)this).transform.position.z + 14f;
-			UnityEngine.Vector3 position2 = ((UnityEngine.Component)this).transform.position;
+			float newZ2 = transform.position.z + 14f;
+			UnityEngine.Vector3 position2 = transform.position;
 			position2.z = newZ2;
-			((UnityEngine.Component)this).transform.position = position2;
+			transform.position = position2;
 			return;
 		}
 		if (name == "triggerUp")
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(0) ));
-			float newX = ((UnityEngine.Component)this).transform.position.x - 9f;
-			UnityEngine.Vector3 position3 = ((UnityEngine.Component)this).transform.position;
+			float newX = transform.position.x - 9f;
+			UnityEngine.Vector3 position3 = transform.position;
 			position3.x = newX;
-			((UnityEngine.Component)this).transform.position = position3;
+			transform.position = position3;
 			return;
 		}
 		if (name == "triggerDown")
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(1) ));
-			float newX2 = ((UnityEngine.Component)this).transform.position.x + 9f;
-			UnityEngine.Vector3 position4 = ((UnityEngine.Component)this).transform.position;
+			float newX2 = transform.position.x + 9f;
+			UnityEngine.Vector3 position4 = transform.position;
 			position4.x = newX2;
-			((UnityEngine.Component)this).transform.position = position4;
+			transform.position = position4;
 			return;
 		}
 		if (name == "Goomba(Clone)" || name == "Koopa(Clone)" || name == "Bobomb(Clone)")
@@ -358,7 +358,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 				UnityEngine.GameObject.Find("sndDamage").audio.Play();
 				health--;
 				hitTimer = 2f;
-				iTween.ShakePosition(((UnityEngine.Component)UnityEngine.Camera.main).gameObject, new UnityEngine.Vector3(0.3f, 0.3f, 0.3f), 1f);
+				iTween.ShakePosition(UnityEngine.Camera.main.gameObject, new UnityEngine.Vector3(0.3f, 0.3f, 0.3f), 1f);
 				if (health <= 0)
 				{
 					UnityEngine.Application.LoadLevel("Title");

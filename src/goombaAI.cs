@@ -31,19 +31,19 @@ public class goombaAI : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		((UnityEngine.Component)this).transform.LookAt(new UnityEngine.Vector3(((UnityEngine.Component)playerObject.transform).position.x, 0f, ((UnityEngine.Component)playerObject.transform).position.z));
-		((UnityEngine.Component)this).transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * goombaSpeed);
+		transform.LookAt(new UnityEngine.Vector3(playerObject.transform.position.x, 0f, playerObject.transform.position.z));
+		transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * goombaSpeed);
 	}
 
 	public virtual void Kill()
 	{
 		UnityEngine.Object.Destroy(childMesh);
-		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Hit()
 	{
-		iTween.ShakePosition(((UnityEngine.Component)this).gameObject, new UnityEngine.Vector3(0.3f, 0f, 0.3f), 0.5f);
+		iTween.ShakePosition(gameObject, new UnityEngine.Vector3(0.3f, 0f, 0.3f), 0.5f);
 		// Starting from 3, the third hit brings health to 0 and calls Kill.
 		health--;
 		if (health <= 0f)

@@ -49,34 +49,34 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 		}
 		// 1.8 is subtracted so standing on the starting floor reads as 0 metres; only the maximum
 		// is kept.
-		if (((UnityEngine.Component)this).transform.position.y - 1.8f > lastHeight)
+		if (transform.position.y - 1.8f > lastHeight)
 		{
-			lastHeight = ((UnityEngine.Component)this).transform.position.y - 1.8f;
+			lastHeight = transform.position.y - 1.8f;
 		}
 		guiHeight.text = UnityEngine.Mathf.Floor(lastHeight) + " metres";
 		int lockedX = 0;
-		UnityEngine.Vector3 position = ((UnityEngine.Component)this).transform.position;
+		UnityEngine.Vector3 position = transform.position;
 		// Pins the player to x = 0, the plane blocks are placed in.
 		position.x = lockedX;
-		((UnityEngine.Component)this).transform.position = position;
+		transform.position = position;
 		// The camera only rises, keeping 2 units above the player; it never follows downward.
-		if (gameCam.transform.position.y < ((UnityEngine.Component)this).transform.position.y + 2f)
+		if (gameCam.transform.position.y < transform.position.y + 2f)
 		{
-			float camHeight = ((UnityEngine.Component)this).transform.position.y + 2f;
+			float camHeight = transform.position.y + 2f;
 			UnityEngine.Vector3 camPosition = gameCam.transform.position;
 			camPosition.y = camHeight;
 			gameCam.transform.position = camPosition;
 		}
 		// When the player passes 4 below the top row, one more row is added 4 higher, e.g. at y
 		// above 8 a row appears at 16.
-		if (((UnityEngine.Component)this).transform.position.y > lastLevelDrawn - 4)
+		if (transform.position.y > lastLevelDrawn - 4)
 		{
 			lastLevelDrawn = lastLevelDrawn + 4;
-			DrawFloor((float)lastLevelDrawn);
+			DrawFloor(lastLevelDrawn);
 			CheckOldFloors();
 		}
 		// Falling 10 below the camera reloads the scene, restarting the climb.
-		if (((UnityEngine.Component)this).transform.position.y < gameCam.transform.position.y - 10f)
+		if (transform.position.y < gameCam.transform.position.y - 10f)
 		{
 			UnityEngine.Application.LoadLevel("ClimbYoshi");
 		}
@@ -105,11 +105,11 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 			enumerator = UnityRuntimeServices.GetEnumerator(sceneHolder.transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
+				UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
 				// Blocks more than 5 units below the player are removed to keep the scene small.
-				if (child.position.y < ((UnityEngine.Component)this).transform.position.y - 5f)
+				if (child.position.y < transform.position.y - 5f)
 				{
-					UnityEngine.Object.Destroy(((UnityEngine.Component)child).gameObject);
+					UnityEngine.Object.Destroy(child.gameObject);
 				}
 			}
 		}
@@ -193,7 +193,7 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 	public virtual void AddBlock(int x, int y)
 	{
 		UnityEngine.GameObject block = null;
-		block = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)basicBlock, new UnityEngine.Vector3(0f, (float)y, (float)x), UnityEngine.Quaternion.identity);
+		block = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(basicBlock, new UnityEngine.Vector3(0f, y, x), UnityEngine.Quaternion.identity);
 		block.transform.parent = sceneHolder.transform;
 	}
 }

@@ -30,8 +30,8 @@ public class koopaAI : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		((UnityEngine.Component)this).transform.LookAt(new UnityEngine.Vector3(((UnityEngine.Component)playerObject.transform).position.x, 0f, ((UnityEngine.Component)playerObject.transform).position.z));
-		((UnityEngine.Component)this).transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * goombaSpeed);
+		transform.LookAt(new UnityEngine.Vector3(playerObject.transform.position.x, 0f, playerObject.transform.position.z));
+		transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * goombaSpeed);
 	}
 
 	public virtual void Kill()
@@ -39,11 +39,11 @@ public class koopaAI : UnityEngine.MonoBehaviour
 		IEnumerator enumerator = default(IEnumerator);
 		try
 		{
-			enumerator = UnityRuntimeServices.GetEnumerator(((UnityEngine.Component)this).transform);
+			enumerator = UnityRuntimeServices.GetEnumerator(transform);
 			while (enumerator.MoveNext())
 			{
-				UnityEngine.Transform child = (UnityEngine.Transform)(object)enumerator.Current;
-				UnityEngine.Object.Destroy(((UnityEngine.Component)child).gameObject);
+				UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
 		finally
@@ -54,12 +54,12 @@ public class koopaAI : UnityEngine.MonoBehaviour
 				disposable.Dispose();
 			}
 		}
-		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Hit()
 	{
-		iTween.ShakePosition(((UnityEngine.Component)this).gameObject, new UnityEngine.Vector3(0.3f, 0f, 0.3f), 0.5f);
+		iTween.ShakePosition(gameObject, new UnityEngine.Vector3(0.3f, 0f, 0.3f), 0.5f);
 		// Three hits from the default health of 3 kill it.
 		health--;
 		if (health <= 0f)

@@ -220,8 +220,6 @@ namespace UnityEngine
 
 		public Renderer renderer => gameObject.GetComponent<Renderer>();
 
-		public Vector3 position => transform.position;
-
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 	}
 
@@ -246,7 +244,7 @@ namespace UnityEngine
 
 		internal List<Transform> children = new List<Transform>();
 
-		public new Vector3 position
+		public Vector3 position
 		{
 			get => world;
 			set
@@ -303,6 +301,8 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 
 		public bool isTrigger;
+
+		internal Vector3 position => transform.position;
 
 		internal bool Overlaps(Collider other)
 		{
