@@ -184,7 +184,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 		// Gives 1..10: 7 spawns spawnObjects[2], 8 spawnObjects[1], 9 or 10 spawnObjects[0], 1 to
 		// 6 nothing.
 		int spawnRoll = UnityEngine.Random.Range(1, 11);
-		UnityEngine.RaycastHit raycastHit = default(UnityEngine.RaycastHit);
+		UnityEngine.RaycastHit raycastHit;
 		UnityScript.Lang.Array spawnPositions = new UnityScript.Lang.Array();
 		foreach (UnityEngine.GameObject spawnPoint in spawnPoints)
 		{
@@ -314,9 +314,8 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(2) ));
 			// 14 units spans the room along z; left and right exits use this, up and down use 9
 			// along x.
-			float newZ = transform.position.z - 14f;
 			UnityEngine.Vector3 position = transform.position;
-			position.z = newZ;
+			position.z = transform.position.z - 14f;
 			transform.position = position;
 			return;
 		}
@@ -324,30 +323,27 @@ public class gameLogic : UnityEngine.MonoBehaviour
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(3) ));
-			float newZ2 = transform.position.z + 14f;
-			UnityEngine.Vector3 position2 = transform.position;
-			position2.z = newZ2;
-			transform.position = position2;
+			UnityEngine.Vector3 position = transform.position;
+			position.z = transform.position.z + 14f;
+			transform.position = position;
 			return;
 		}
 		if (name == "triggerUp")
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(0) ));
-			float newX = transform.position.x - 9f;
-			UnityEngine.Vector3 position3 = transform.position;
-			position3.x = newX;
-			transform.position = position3;
+			UnityEngine.Vector3 position = transform.position;
+			position.x = transform.position.x - 9f;
+			transform.position = position;
 			return;
 		}
 		if (name == "triggerDown")
 		{
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(1) ));
-			float newX2 = transform.position.x + 9f;
-			UnityEngine.Vector3 position4 = transform.position;
-			position4.x = newX2;
-			transform.position = position4;
+			UnityEngine.Vector3 position = transform.position;
+			position.x = transform.position.x + 9f;
+			transform.position = position;
 			return;
 		}
 		if (name == "Goomba(Clone)" || name == "Koopa(Clone)" || name == "Bobomb(Clone)")

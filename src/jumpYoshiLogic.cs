@@ -54,17 +54,15 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 			lastHeight = transform.position.y - 1.8f;
 		}
 		guiHeight.text = UnityEngine.Mathf.Floor(lastHeight) + " metres";
-		int lockedX = 0;
 		UnityEngine.Vector3 position = transform.position;
 		// Pins the player to x = 0, the plane blocks are placed in.
-		position.x = lockedX;
+		position.x = 0f;
 		transform.position = position;
 		// The camera only rises, keeping 2 units above the player; it never follows downward.
 		if (gameCam.transform.position.y < transform.position.y + 2f)
 		{
-			float camHeight = transform.position.y + 2f;
 			UnityEngine.Vector3 camPosition = gameCam.transform.position;
-			camPosition.y = camHeight;
+			camPosition.y = transform.position.y + 2f;
 			gameCam.transform.position = camPosition;
 		}
 		// When the player passes 4 below the top row, one more row is added 4 higher, e.g. at y
@@ -125,10 +123,8 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 
 	public virtual void DrawFloor(float height)
 	{
-		int pattern = 0;
 		// Range gives 0..5, one of the six layouts below.
-		pattern = UnityEngine.Random.Range(0, 6);
-		int layout = pattern;
+		int layout = UnityEngine.Random.Range(0, 6);
 		if (layout == 0)
 		{
 			AddBlock(0, (int)height);
@@ -192,8 +188,7 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void AddBlock(int x, int y)
 	{
-		UnityEngine.GameObject block = null;
-		block = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(basicBlock, new UnityEngine.Vector3(0f, y, x), UnityEngine.Quaternion.identity);
+		UnityEngine.GameObject block = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(basicBlock, new UnityEngine.Vector3(0f, y, x), UnityEngine.Quaternion.identity);
 		block.transform.parent = sceneHolder.transform;
 	}
 }
