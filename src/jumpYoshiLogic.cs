@@ -19,7 +19,7 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 
 	public UnityEngine.GUIText guiHeight;
 
-	private float lastHeight;
+	private float bestHeight;
 
 	public UnityEngine.GameObject sceneHolder;
 
@@ -49,11 +49,11 @@ public class jumpYoshiLogic : UnityEngine.MonoBehaviour
 		}
 		// 1.8 is subtracted so standing on the starting floor reads as 0 metres; only the maximum
 		// is kept.
-		if (transform.position.y - 1.8f > lastHeight)
+		if (transform.position.y - 1.8f > bestHeight)
 		{
-			lastHeight = transform.position.y - 1.8f;
+			bestHeight = transform.position.y - 1.8f;
 		}
-		guiHeight.text = UnityEngine.Mathf.Floor(lastHeight) + " metres";
+		guiHeight.text = UnityEngine.Mathf.Floor(bestHeight) + " metres";
 		UnityEngine.Vector3 position = transform.position;
 		// Pins the player to x = 0, the plane blocks are placed in.
 		position.x = 0f;
