@@ -315,7 +315,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			// 14 units spans the room along z; left and right exits use this, up and down use 9
 			// along x.
 			UnityEngine.Vector3 position = transform.position;
-			position.z = transform.position.z - 14f;
+			position.z -= 14f;
 			transform.position = position;
 			return;
 		}
@@ -324,7 +324,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(3) ));
 			UnityEngine.Vector3 position = transform.position;
-			position.z = transform.position.z + 14f;
+			position.z += 14f;
 			transform.position = position;
 			return;
 		}
@@ -333,7 +333,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(0) ));
 			UnityEngine.Vector3 position = transform.position;
-			position.x = transform.position.x - 9f;
+			position.x -= 9f;
 			transform.position = position;
 			return;
 		}
@@ -342,7 +342,7 @@ public class gameLogic : UnityEngine.MonoBehaviour
 			DestroyRoom();
 			LoadRoom(RuntimeServices.UnboxInt32 ( FindSuitableRoom(1) ));
 			UnityEngine.Vector3 position = transform.position;
-			position.x = transform.position.x + 9f;
+			position.x += 9f;
 			transform.position = position;
 			return;
 		}
